@@ -77,7 +77,7 @@ namespace EMS
             foreach (var b in hashed)
                 sb.Append(b.ToString("x2"));
 
-            return $"https://www.alerthub.example/app/api/auth?" + query + "&secret=" + sb.ToString();
+            return Properties.Settings.Default.AuthUrl + "?" + query + "&secret=" + sb.ToString();
         }
         
         public static async Task<bool> CatapultLogin(CatapultLoginModel model)
@@ -126,8 +126,8 @@ namespace EMS
             StringBuilder sb = new StringBuilder();
             foreach (var b in hashed)
                 sb.Append(b.ToString("x2"));
-            var URL = $"https://admin.alerthub.example/app/api/Auth?" + query + "&secret=" + sb.ToString();
-            Common.WriteLog("Auth Url: https://admin.alerthub.example/app/api/Auth?" + query + "&secret=***");
+            var URL = Properties.Settings.Default.AuthUrlAd + "?" + query + "&secret=" + sb.ToString();
+            Common.WriteLog("Auth Url: " + Properties.Settings.Default.AuthUrlAd + "?" + query + "&secret=***");
             return URL;
         }
         public static async Task<bool> CatapultLoginAd(CatapultLoginModelAd model)

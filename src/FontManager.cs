@@ -28,7 +28,9 @@ namespace EMS
 
                 if (ff != null)
                 {
-                    Font font = new Font(ff, size);
+                    // Mono's libgdiplus draws a PrivateFontCollection's fonts as empty boxes, so there
+                    // the family is asked for by name: the installed Oswald, else the default font.
+                    Font font = Type.GetType("Mono.Runtime") != null ? new Font(ff.Name, size) : new Font(ff, size);
                     return font;
                 }
             }

@@ -24,5 +24,23 @@ namespace EMS.Properties {
                 this["UserName"] = value;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://www.alerthub.example/app/api/auth")]
+        public string AuthUrl {
+            get {
+                return ((string)(this["AuthUrl"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://admin.alerthub.example/app/api/Auth")]
+        public string AuthUrlAd {
+            get {
+                return ((string)(this["AuthUrlAd"]));
+            }
+        }
     }
 }

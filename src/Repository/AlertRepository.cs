@@ -73,10 +73,8 @@ namespace EMS.Repository
 
         public List<Alert> GetUserWhereTitle(string title)
         {
-            List<Alert> users = new List<Alert>() { new Alert() { alertTitle = title } };
-            // This query targets the top-level "alerts" collection, not the one under the parent
-            // document.
-            var query = repo.fireStoreDb.Collection(collectionName).WhereIn("alertTitle", users);
+            List<string> users = new List<string>() { title };
+            var query = repo.dbDocRef.Collection(collectionName).WhereIn("alertTitle", users);
             return repo.QueryRecords<Alert>(query);
         }
 

@@ -9,16 +9,16 @@ namespace EMS.Repository
     public class AlertRepository2 : FirestoreInterface<Alert>
     {
         /// <summary>
-        /// Every operation in this class is forwarded to this Popup_Form instance.
+        /// Every operation in this class is forwarded to this FirebaseService instance.
         /// </summary>
-        private Popup_Form repo;
+        private FirebaseService repo;
 
         private string collectionName = "alerts";
 
         public AlertRepository2()
         {
-            // The form receives the same "alerts" collection name.
-            repo = new Popup_Form(collectionName);
+            // The service receives the same "alerts" collection name.
+            repo = new FirebaseService(collectionName);
         }
 
         public Alert Add(Alert record)
@@ -48,18 +48,17 @@ namespace EMS.Repository
 
         public List<Alert> GetUserWhereTitle(string title)
         {
-            List<Alert> users = new List<Alert>() { new Alert() { alertTitle = title } };
-            // This query targets the top-level "alerts" collection through the form's fireStoreDb.
-            var query = repo.fireStoreDb.Collection(collectionName).WhereIn("alertTitle", users);
+            List<string> users = new List<string>() { title };
+            var query = repo.dbDocRef.Collection(collectionName).WhereIn("alertTitle", users);
             return repo.QueryRecords<Alert>(query);
         }
 
         /// <summary>
-        /// Forwards to the form's Listner unchanged.
+        /// Starts the service's listener.
         /// </summary>
         public void Listner()
         {
-            repo.Listner();
+            repo.StartListener();
         }
 
     }

@@ -27,7 +27,7 @@ namespace EMS.Repository
 
         public FirestoreDb fireStoreDb;
 
-        private DocumentReference dbDocRef;
+        public DocumentReference dbDocRef;
 
         Popup_Form popupForm= null;
 
