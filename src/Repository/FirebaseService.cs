@@ -239,14 +239,14 @@ namespace EMS.Repository
         {
             var doc = dbDocRef.Collection(documentCollectionName).Document(record.Id);
 
-            var task = doc.SetAsync(record,  SetOptions.MergeAll).GetAwaiter().GetResult();
+            doc.SetAsync(record,  SetOptions.MergeAll).GetAwaiter().GetResult();
             return true;
         }
 
         public bool Delete<T>(T record) where T : Base
         {
             var doc = dbDocRef.Collection(documentCollectionName).Document(record.Id);
-            var task = doc.DeleteAsync().GetAwaiter().GetResult();
+            doc.DeleteAsync().GetAwaiter().GetResult();
             return true;
         }
 
@@ -257,11 +257,11 @@ namespace EMS.Repository
         public T Get<T>(T record) where T:Base
         {
             var doc = dbDocRef.Collection(documentCollectionName).Document(record.Id);
-            var task = doc.GetSnapshotAsync().GetAwaiter().GetResult();
-            if (task.Exists)
+            var snapshot = doc.GetSnapshotAsync().GetAwaiter().GetResult();
+            if (snapshot.Exists)
             {
-                T record2 = task.ConvertTo<T>();
-                record2.Id = task.Id;
+                T record2 = snapshot.ConvertTo<T>();
+                record2.Id = snapshot.Id;
                 return record2;
             }
             else
@@ -278,11 +278,11 @@ namespace EMS.Repository
         {
             Query query = dbDocRef.Collection(documentCollectionName);
 
-            var task = query.GetSnapshotAsync().GetAwaiter().GetResult();
+            var snapshot = query.GetSnapshotAsync().GetAwaiter().GetResult();
 
             var records = new List<T>();
 
-            foreach (DocumentSnapshot documentSnapshot in task.Documents)
+            foreach (DocumentSnapshot documentSnapshot in snapshot.Documents)
             {
                 if (documentSnapshot.Exists)
                 {
@@ -303,11 +303,11 @@ namespace EMS.Repository
         /// </summary>
         public List<T> QueryRecords<T>(Query query) where T : Base
         {
-            var task = query.GetSnapshotAsync().GetAwaiter().GetResult();
+            var snapshot = query.GetSnapshotAsync().GetAwaiter().GetResult();
 
             var records = new List<T>();
 
-            foreach (DocumentSnapshot documentSnapshot in task.Documents)
+            foreach (DocumentSnapshot documentSnapshot in snapshot.Documents)
             {
                 if (documentSnapshot.Exists)
                 {
@@ -371,10 +371,10 @@ namespace EMS.Repository
                                     // The cutoff is one minute before now, in UTC. An alert
                                     // created 90 seconds earlier that appears in the first
                                     // snapshot is logged but gets no popup.
-                                    DateTime yesterday = DateTime.UtcNow.AddMinutes(-1);
+                                    DateTime cutoff = DateTime.UtcNow.AddMinutes(-1);
                                     // A document without a create time is always treated as
                                     // recent.
-                                    bool isValidTime = change.Document.CreateTime.HasValue ? change.Document.CreateTime.Value.ToDateTime() > yesterday : true;
+                                    bool isValidTime = change.Document.CreateTime.HasValue ? change.Document.CreateTime.Value.ToDateTime() > cutoff : true;
 
                                     Dictionary<string, object> data = change.Document.ToDictionary();
                                     string json = JsonConvert.SerializeObject(data);
@@ -420,7 +420,7 @@ namespace EMS.Repository
                                         }
                                         else
                                         {
-                                            subLog += Environment.NewLine + "Alert has an invalid time (" + yesterday.ToString() + "): " + (change.Document.CreateTime.HasValue ? change.Document.CreateTime.Value.ToDateTime().ToString() : "No Time Specified");
+                                            subLog += Environment.NewLine + "Alert has an invalid time (" + cutoff.ToString() + "): " + (change.Document.CreateTime.HasValue ? change.Document.CreateTime.Value.ToDateTime().ToString() : "No Time Specified");
                                         }
 
                                     }
