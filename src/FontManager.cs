@@ -30,8 +30,7 @@ namespace EMS
                 {
                     // Mono's libgdiplus draws a PrivateFontCollection's fonts as empty boxes, so there
                     // the family is asked for by name: the installed Oswald, else the default font.
-                    Font font = Type.GetType("Mono.Runtime") != null ? new Font(ff.Name, size) : new Font(ff, size);
-                    return font;
+                    return Type.GetType("Mono.Runtime") != null ? new Font(ff.Name, size) : new Font(ff, size);
                 }
             }
             catch (Exception ex)
@@ -61,10 +60,9 @@ namespace EMS
             try
             {
                 int dataLength = font.Length;
-                byte[] fontdata = font;
 
                 IntPtr ptrData = Marshal.AllocCoTaskMem(dataLength);
-                Marshal.Copy(fontdata, 0, ptrData, dataLength);
+                Marshal.Copy(font, 0, ptrData, dataLength);
 
                 fonts.AddMemoryFont(ptrData, dataLength);
             }
