@@ -48,8 +48,8 @@ namespace EMS.Repository
 
         public List<Alert> GetUserWhereTitle(string title)
         {
-            List<string> users = new List<string>() { title };
-            var query = repo.dbDocRef.Collection(collectionName).WhereIn("alertTitle", users);
+            List<string> titles = new List<string>() { title };
+            var query = repo.dbDocRef.Collection(collectionName).WhereIn("alertTitle", titles);
             return repo.QueryRecords<Alert>(query);
         }
 
