@@ -148,8 +148,7 @@ namespace EMS
 
                     Uri myUri = new Uri(Response.Url);
                     int.TryParse(HttpUtility.ParseQueryString(myUri.Query).Get("u"), out var Id);
-                    string email = Response.Email;
-                    model.Email = email;
+                    model.Email = Response.Email;
                     Common.WriteLog("User Info Response:");
                     Common.WriteLog(response);
 
@@ -251,17 +250,16 @@ namespace EMS
         {
             string str = "";
             var frmList = new List<KeyValuePair<string, int>>();
-            var query = new List<KeyValuePair<string, int>>();
             foreach (Form frm in Application.OpenForms)
             {
                 frmList.Add(new KeyValuePair<string, int>(frm.Name, 1));
             }
 
 
-            query = (from x in frmList
-                     group x by x.Key into g
-                     let count = g.Count()
-                     select new KeyValuePair<string, int>(g.Key, count)).ToList();
+            var query = (from x in frmList
+                         group x by x.Key into g
+                         let count = g.Count()
+                         select new KeyValuePair<string, int>(g.Key, count)).ToList();
 
             foreach (KeyValuePair<string, int> item in query)
             {
@@ -283,27 +281,26 @@ namespace EMS
             {
                 try
                 {
-                    string finalMethodParameters = "";
-                    finalMethodParameters = finalMethodParameters + "-------------------------------------------------------------------------------------------------------" + Environment.NewLine;
+                    string callerInfo = "-------------------------------------------------------------------------------------------------------" + Environment.NewLine;
                     string fname = Path.GetFileName(sourceFilePath);
                     if (!string.IsNullOrEmpty(fname))
                     {
-                        finalMethodParameters = finalMethodParameters + "[FileName: " + fname + "]" + " => ";
+                        callerInfo = callerInfo + "[FileName: " + fname + "]" + " => ";
                     }
 
                     if (sourceLineNumber > 0)
                     {
-                        finalMethodParameters = finalMethodParameters + "[LineNumber: " + sourceLineNumber + "]" + " => ";
+                        callerInfo = callerInfo + "[LineNumber: " + sourceLineNumber + "]" + " => ";
                     }
 
                     if (!string.IsNullOrEmpty(memberName))
                     {
-                        finalMethodParameters = finalMethodParameters + "[MethodName: " + memberName + "]";
+                        callerInfo = callerInfo + "[MethodName: " + memberName + "]";
                     }
 
-                    finalMethodParameters += Environment.NewLine;
+                    callerInfo += Environment.NewLine;
 
-                    value = finalMethodParameters + value;
+                    value = callerInfo + value;
                 }
                 catch (Exception)
                 {
