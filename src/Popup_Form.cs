@@ -9,7 +9,7 @@ namespace EMS
 {
     /// <summary>
     /// Shows Common.AlertDetails and sounds the alarm until it is closed. The listener opens it
-    /// with ShowDialog, so the next alert waits until this one is closed.
+    /// with ShowDialog on the UI thread, and a later alert opens over it.
     /// </summary>
     public partial class Popup_Form : Form
     {

@@ -62,10 +62,21 @@ namespace NorlaLix.Tests
         }
 
         [Fact]
-        public void ListenerPopsUpOnlyTheSignedInUsersAlertsOneAfterAnother()
+        public void ListenerPopsUpOnlyTheSignedInUsersAlertsOnTheUiThread()
         {
             LoginInfo.EmailID = "listener-" + Guid.NewGuid().ToString("N") + "@norlalix.example";
-            AlertRepository.Instance.StartListener();
+            var started = new ManualResetEventSlim();
+            SynchronizationContext ui = null;
+            var uiThread = new Thread(() =>
+            {
+                SynchronizationContext.SetSynchronizationContext(ui = new ThreadContext());
+                AlertRepository.Instance.StartListener();
+                started.Set();
+                Application.Run();
+            });
+            uiThread.SetApartmentState(ApartmentState.STA);
+            uiThread.Start();
+            started.Wait();
             try
             {
                 AlertRepository.Instance.Add(NewAlert("Not yours"));
@@ -74,18 +85,39 @@ namespace NorlaLix.Tests
                 Popup_Form popup = WaitForPopup(null);
                 Assert.Equal("First alarm", popup.Invoke((Func<string>)(() => popup.Controls["lblTitle"].Text)));
                 Assert.Equal(first.Id, Common.AlertDetails.Id);
+                Assert.Same(uiThread, popup.Invoke((Func<Thread>)(() => Thread.CurrentThread)));
 
-                popup.Invoke((Action)popup.Close);
                 AlertRepository.Instance.Add(NewAlert("Second alarm", LoginInfo.EmailID));
 
                 Popup_Form next = WaitForPopup(popup);
                 Assert.Equal("Second alarm", next.Invoke((Func<string>)(() => next.Controls["lblTitle"].Text)));
-                next.Invoke((Action)next.Close);
             }
             finally
             {
+                foreach (Popup_Form open in Application.OpenForms.OfType<Popup_Form>().Reverse().ToList())
+                    open.Invoke((Action)open.Close);
                 AlertRepository.Instance.StopListener();
                 LoginInfo.EmailID = "";
+                ui.Post(state => Application.ExitThread(), null);
+            }
+        }
+
+        /// <summary>
+        /// Posts to the thread that created it. Mono's WindowsFormsSynchronizationContext posts to
+        /// the first thread that made one, which in a test run need not be this one.
+        /// </summary>
+        private sealed class ThreadContext : SynchronizationContext
+        {
+            private readonly Control control = new Control();
+
+            public ThreadContext()
+            {
+                control.CreateControl();
+            }
+
+            public override void Post(SendOrPostCallback callback, object state)
+            {
+                control.BeginInvoke(callback, state);
             }
         }
 

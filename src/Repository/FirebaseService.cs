@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 
 namespace EMS.Repository
@@ -353,6 +354,9 @@ namespace EMS.Repository
                     // query the alerts only with email logged in email matches wit the alertRecipients array
                     query = query.WhereArrayContains("alertRecipients", LoginInfo.EmailID);
 
+                    // The UI thread's context, as StartListener runs there.
+                    SynchronizationContext uiContext = SynchronizationContext.Current;
+
                     // Each snapshot lists only the changes since the previous one. The first
                     // snapshot reports every matching existing document as Added.
                     changeListener = query.Listen(snapshot =>
@@ -393,24 +397,29 @@ namespace EMS.Repository
                                             // case-sensitive match.
                                             if (LoginInfo.EmailID != null && alert != null && alert.alertRecipients != null && alert.alertRecipients.Contains(LoginInfo.EmailID))
                                             {
-                                                Common.AlertDetails = alert;
+                                                // The popup opens on the thread that started the
+                                                // listener, and this callback goes on at once.
+                                                uiContext.Post(state =>
+                                                {
+                                                    Common.AlertDetails = alert;
 
-                                                try
-                                                {
-                                                    flag = 1;
-                                                    popupForm = new Popup_Form();
-                                                    popupForm.Visible = false;
-                                                   
-                                                    // ShowDialog blocks this callback until the popup is
-                                                    // closed.
-                                                    popupForm.ShowDialog();
-                                                    
-                                                    
-                                                }
-                                                catch (Exception exc)
-                                                {
-                                                    subLog += Environment.NewLine + exc.ToString();
-                                                }
+                                                    try
+                                                    {
+                                                        flag = 1;
+                                                        using (popupForm = new Popup_Form())
+                                                        {
+                                                            popupForm.Visible = false;
+
+                                                            // ShowDialog returns when the popup is closed;
+                                                            // a later alert opens over it meanwhile.
+                                                            popupForm.ShowDialog();
+                                                        }
+                                                    }
+                                                    catch (Exception exc)
+                                                    {
+                                                        Common.WriteLog(exc.ToString(), "StartListener");
+                                                    }
+                                                }, null);
 
                                             }
                                             else
